@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.Video;
+
+public class VideoManager : MonoBehaviour
+{
+    [SerializeField]
+    VideoPlayer _videoPlayer;
+
+    [SerializeField]
+    AudioSource _audioPlayer;
+
+    [SerializeField]
+    VideoClip[] _videos;
+
+    public void PlayVideo(int _id)
+    {
+      // Only assigns the clip; playback is not started here. _id must be a valid index into
+      // _videos.
+      _videoPlayer.clip = _videos[_id];
+    }
+
+}
