@@ -31,8 +31,8 @@ SceneManager.buildSettings["Main"] = () =>
     quests.Set("_questHandler", new GameObject("Missões"));
     quests.Set("_questContent", row);
     // Quests 0 to 2 count right answers, 5 is the points goal.
-    quests._allQuests = new[] { "Acerte 1", "Acerte 3", "Acerte 5", "Veja um vídeo", "Jogue o quiz 2", "Faça 10 pontos" }
-        .Select((quest, i) => new QuestsManager.Quest { _do = quest, _quant = new[] { 1, 3, 5, 1, 1, 10 }[i] }).ToList();
+    quests._allQuests = new[] { "Acerte 1", "Acerte 3", "Acerte 5", "Veja um vídeo", "Jogue o quiz 2", "Faça 6 pontos" }
+        .Select((quest, i) => new QuestsManager.Quest { _do = quest, _quant = new[] { 1, 3, 5, 1, 1, 6 }[i] }).ToList();
     var video = Add<VideoManager>("VideoManager");
     video.Set("_videoPlayer", video.gameObject.AddComponent<VideoPlayer>());
     video.Set("_audioPlayer", video.gameObject.AddComponent<AudioSource>());
@@ -107,7 +107,7 @@ static void Show()
     foreach (var text in Object.FindObjectsOfType<Text>())
         Console.WriteLine($"  {text.gameObject.name}: {text.text}");
     foreach (var player in Object.FindObjectsOfType<VideoPlayer>())
-        Console.WriteLine($"  Vídeo: {(player.clip == null ? "nenhum" : player.clip.name)}");
+        Console.WriteLine($"  Vídeo: {(player.clip == null ? "nenhum" : player.clip.name)}{(player.isPlaying ? " (tocando)" : "")}");
 }
 
 static T Add<T>(string name, GameObject parent = null) where T : Component, new()

@@ -101,6 +101,7 @@ public class QuestionsManager : MonoBehaviour
         if(_rightAnswer == _right)
         {
             _pts += 3;
+            GameManager.Manager._rightQuest += 1;
             _tipR.SetActive(true);
         }
         else
@@ -136,12 +137,15 @@ public class QuestionsManager : MonoBehaviour
 
     private void SetQuestions()
     {
-        // Only quiz type 0 loads questions; any other type leaves _tempQuestions null and Refresh
-        // throws.
+        // Quiz type 0 plays _questions and type 1 plays _questions1.
         if (GameManager.Manager._questNum == 0)
         {
             _tempQuestions = new List<QnA>(ManageAllQuestions.ManageQuestions._questions);
             
+        }
+        else if (GameManager.Manager._questNum == 1)
+        {
+            _tempQuestions = new List<QnA>(ManageAllQuestions.ManageQuestions._questions1);
         }
 
     }

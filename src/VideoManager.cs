@@ -14,9 +14,9 @@ public class VideoManager : MonoBehaviour
 
     public void PlayVideo(int _id)
     {
-      // Only assigns the clip; playback is not started here. _id must be a valid index into
-      // _videos.
+      // _id must be a valid index into _videos.
       _videoPlayer.clip = _videos[_id];
+      _videoPlayer.Play();
     }
 
 }

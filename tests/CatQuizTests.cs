@@ -113,14 +113,16 @@ public class CatQuizTests
     }
 
     [Fact]
-    public void HubShowsSavedPointsAndPlayStartsTheQuiz()
+    public void HubShowsSavedPointsAndPlayStartsThatQuiz()
     {
         File.WriteAllBytes(SaveFile, System.BitConverter.GetBytes(42).Concat(System.BitConverter.GetBytes(50)).ToArray());
         Hub();
         Assert.Equal("0042", _ptsTxt.text);
-        SceneController.Controll.Play(0);
+        // Type 0 is the default, taken by the quiz tests; type 1 plays _questions1.
+        SceneController.Controll.Play(1);
         Assert.Equal("Quiz", SceneManager.GetActiveScene().name);
-        Assert.Equal(_q0._question, _question.text);
+        Assert.Equal(1, GameManager.Manager._questNum);
+        Assert.Equal(_q1._question, _question.text);
     }
 
     [Fact]
@@ -139,6 +141,7 @@ public class CatQuizTests
         QuestionsManager.Questions.Refresh();
         Answer(true);
         Assert.True(_tipR.activeSelf);
+        Assert.Equal(1, GameManager.Manager._rightQuest);
         Assert.False(_end.activeSelf);
 
         QuestionsManager.Questions.Refresh();
@@ -202,10 +205,12 @@ public class CatQuizTests
     }
 
     [Fact]
-    public void PlayVideoSetsThatClip()
+    public void PlayVideoPlaysThatClip()
     {
         Hub();
         Object.FindObjectsOfType<VideoManager>()[0].PlayVideo(1);
-        Assert.Same(_clips[1], Object.FindObjectsOfType<VideoPlayer>()[0].clip);
+        var player = Object.FindObjectsOfType<VideoPlayer>()[0];
+        Assert.Same(_clips[1], player.clip);
+        Assert.True(player.isPlaying);
     }
 }

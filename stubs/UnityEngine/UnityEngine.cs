@@ -208,6 +208,8 @@ namespace UnityEngine.Video
     public class VideoPlayer : Component
     {
         public VideoClip clip;
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
     }
 }
 
