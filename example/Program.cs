@@ -79,15 +79,15 @@ SceneManager.LoadScene("Menu");
 Show();
 for (string line; (line = Console.ReadLine()) != null;)
 {
-    string scene = SceneManager.GetActiveScene().name;
-    Action click = (scene, line.Trim()) switch
+    string scene = SceneManager.GetActiveScene().name, input = line.Trim();
+    Action click = (scene, input) switch
     {
         ("Menu", "play") => () => Object.FindObjectsOfType<Menu>()[0].Play("Main"),
-        ("Main", "quiz 0" or "quiz 1") => () => SceneController.Controll.Play(line.Trim()[5] - '0'),
+        ("Main", "quiz 0" or "quiz 1") => () => SceneController.Controll.Play(input[5] - '0'),
         ("Main", "quests") => () => QuestsManager.Quests.Refresh(),
-        ("Main", "video 0" or "video 1") => () => Object.FindObjectsOfType<VideoManager>()[0].PlayVideo(line.Trim()[6] - '0'),
+        ("Main", "video 0" or "video 1") => () => Object.FindObjectsOfType<VideoManager>()[0].PlayVideo(input[6] - '0'),
         ("Main", "menu") => () => SceneController.Controll.ChangeScene("Menu"),
-        ("Quiz", "1" or "2" or "3" or "4") => () => slots[line.Trim()[0] - '1'].Verify(),
+        ("Quiz", "1" or "2" or "3" or "4") => () => slots[input[0] - '1'].Verify(),
         ("Quiz", "next") => () => { tipR.SetActive(false); tipW.SetActive(false); QuestionsManager.Questions.Refresh(); },
         ("Quiz", "end") => () => QuestionsManager.Questions.End("Main"),
         _ => null,
