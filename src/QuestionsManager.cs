@@ -69,6 +69,7 @@ public class QuestionsManager : MonoBehaviour
             // Read before shuffling because slots receive answers in random order.
             _rightAnswer = _tempQuestions[_tempNum]._answers[_tempQuestions[_tempNum]._rightID];
 
+            _fillList.Clear();
             for(int i = 0; i < _tempQuestions[_tempNum]._answers.Length; i++)
             {
                 _fillList.Add(_tempQuestions[_tempNum]._answers[i]);
@@ -76,8 +77,8 @@ public class QuestionsManager : MonoBehaviour
 
             for(int i = 0; i < _slots.Length; i ++)
             {
-                // Only active slots draw an answer; leftover answers stay in _fillList and carry
-                // into the next question.
+                // Only active slots draw an answer; leftover answers are cleared with the next
+                // question.
                 if(_slots[i].isActiveAndEnabled)
                 {
                     int _ranNum = Random.Range(0, _fillList.Count);

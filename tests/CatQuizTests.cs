@@ -16,6 +16,7 @@ public class CatQuizTests
     Text _ptsTxt, _question, _tipTxtR, _endTxt;
     GameObject _tipR, _tipW, _end, _handler;
     QSlot[] _slots;
+    List<string> _fillList;
 
     public CatQuizTests()
     {
@@ -54,7 +55,7 @@ public class CatQuizTests
             _tipW = new GameObject();
             _end = new GameObject();
             var questions = Add<QuestionsManager>();
-            questions.Set("_fillList", new List<string>());
+            questions.Set("_fillList", _fillList = new List<string>());
             questions.Set("_question", _question = Add<Text>());
             questions.Set("_tipTxtR", _tipTxtR = Add<Text>(_tipR));
             questions.Set("_tipTxtW", Add<Text>(_tipW));
@@ -159,6 +160,7 @@ public class CatQuizTests
     {
         SceneManager.LoadScene("Menu");
         GameManager.Manager._maxPts = 5;
+        _q0._answers = new[] { "a", "b", "c", "d", "e" };
         SceneManager.LoadScene("Quiz");
         for (int i = 0; i < 3; i++)
         {
@@ -168,6 +170,8 @@ public class CatQuizTests
         }
         Assert.Equal("Pontuação: 000", _endTxt.text);
         Assert.Equal(5, GameManager.Manager._maxPts);
+        // Four slots leave one answer over; each question drops the last one's leftovers.
+        Assert.Single(_fillList);
     }
 
     [Fact]
