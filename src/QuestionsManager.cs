@@ -97,9 +97,9 @@ public class QuestionsManager : MonoBehaviour
         
     }
 
-    public void Verify(string _right)
+    public void Verify(string _answer)
     {
-        if(_rightAnswer == _right)
+        if(_rightAnswer == _answer)
         {
             _pts += 3;
             GameManager.Manager._rightQuest += 1;
