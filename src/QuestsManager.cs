@@ -56,10 +56,10 @@ public class QuestsManager : MonoBehaviour
     private void Gerate(int _num)
     {
         // Rows are created in _allQuests order, so _contents[i] matches _allQuests[i].
-        GameObject toEnable = Instantiate(_questContent);
-        toEnable.transform.SetParent(_questHandler.transform,false);
-        Fill(_num, toEnable);
-        _contents.Add(toEnable);
+        GameObject row = Instantiate(_questContent);
+        row.transform.SetParent(_questHandler.transform,false);
+        Fill(_num, row);
+        _contents.Add(row);
     }
 
     private void Fill(int _num, GameObject item)
@@ -79,9 +79,9 @@ public class QuestsManager : MonoBehaviour
         if(_contents != null)
         {
             // Destroys every object tagged "Rank" in the scene, not just those in _contents.
-            foreach(var textTMeshObj in GameObject.FindGameObjectsWithTag("Rank"))
+            foreach(var rankObj in GameObject.FindGameObjectsWithTag("Rank"))
             {
-                Destroy(textTMeshObj);
+                Destroy(rankObj);
             }
             _contents.Clear();
         }
